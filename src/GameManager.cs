@@ -321,6 +321,7 @@ public class GameManager : MonoBehaviour {
         if (!isGameOver)
         {
             ansWrongNum++;
+            ansCorrectNum = 0;                                           // giggling needs 3 correct answers in a row
 
             // Three wrong answers in a row cost one life; the count then restarts so the next icon
             // starts undamaged.
