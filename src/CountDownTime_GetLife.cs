@@ -42,7 +42,7 @@ public class CountDownTime_GetLife : MonoBehaviour
 	{
 		if (!isGetInitialTime)
 		{
-			CountDownTime_GetLife reader = instance;
+			CountDownTime_GetLife reader = instance;     // a new one if the scene was replaced, ending the old read
 			if (!isReading)
 			{
 				isReading = true;

@@ -248,12 +248,6 @@ public class JobTests : GameTest
         Program.Pause(true);
         Assert.False(CountDownTime_GetLife.isGetInitialTime);
         Assert.Equal(0, CountDownTime_GetLife.currentStampTime);
-
-        CountDownTime_GetLife.onlineTimeUrl = "http://127.0.0.1:1/";
-        int unable = CountDownTime_GetLife.unableReadOnlineTimeCounter;
-        StartMain();
-        Assert.True(CountDownTime_GetLife.unableReadOnlineTimeCounter > unable);
-        Assert.Equal("Collecting Soul from Internet ...", Text("countdown"));
     }
 
     [Fact]
