@@ -222,7 +222,7 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         public readonly bool isDone = true;
-        public readonly string error, text;
+        public readonly string error;
         public readonly Dictionary<string, string> responseHeaders = new Dictionary<string, string>();
 
         public WWW(string url)
@@ -232,7 +232,6 @@ namespace UnityEngine
                 HttpResponseMessage response = client.GetAsync(url).Result;
                 foreach (KeyValuePair<string, IEnumerable<string>> header in response.Headers.Concat(response.Content.Headers))
                     responseHeaders[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
-                text = response.Content.ReadAsStringAsync().Result;
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e)
