@@ -212,13 +212,13 @@ public class GameManager : MonoBehaviour {
 
         if (isHit) playHitSound();                               // play the specific sound clip
 
-		// The next question is only loaded once the correct-answer particle has finished, which
-		// keeps the timer paused until then.
+		// The next question is only loaded once the correct-answer particle has finished; the
+		// timer stays paused until the next-question transition below has ended too.
 		if (!particle_Found.IsAlive() && isPlayParticle)			// if correct answer pressed, change question and answer for new round
 		{
             QuestionRanderer.RandomQuestion(backgroundSprite, ghostSprite.GetComponent<UISprite>(), questionSetAtlas_Arr, answerSetAtlas_Arr);
 			hintIcon.SetActive(false);
-			pauseTime = false;								// release timer control
+			pauseTime = true;								// keep timer paused during the transition
 			changeQuestionAnimation();						// play sound for question change
 			Timer.remainingTime = Timer.totalTime;			// reset timer
 			isPlayParticle = false;

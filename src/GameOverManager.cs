@@ -148,7 +148,7 @@ public class GameOverManager : MonoBehaviour
 		{
             loadingLabel.GetComponent<UILabel>().text = "Not Enough Life";       
 			loadingLabel.SetActive(true);
-            TransformationControl.changePosition(addLifeBar, 0.5f, new Vector3(0f, 0f, 0f));
+            OpenAddLifeBar();
 		}
 	}
 

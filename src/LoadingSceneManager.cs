@@ -49,13 +49,13 @@ public class LoadingSceneManager : MonoBehaviour
     IEnumerator Load()
     {
         async = Application.LoadLevelAsync("main");
+        async.allowSceneActivation = false;
         while (async.progress < 0.9f)
         {
             yield return null;
         }
         // Unity holds async progress at 0.9 until activation is allowed, so this loop ends at the
         // point where the scene is loaded but waiting.
-        async.allowSceneActivation = false;
         yield return async;
     }
 

@@ -52,6 +52,7 @@ public class Post_Facebook : MonoBehaviour
 		
 		// Save image to file
 		var screenshot = tex.EncodeToPNG ();
+		Destroy (tex);
 		var filename = ScreenShotName (width, height);
 		// Writes into the screenshots folder, which Screenshot creates before starting this
 		// coroutine.
@@ -61,7 +62,7 @@ public class Post_Facebook : MonoBehaviour
 		AndroidJavaClass intentClass = new AndroidJavaClass ("android.content.Intent");
 		AndroidJavaObject intentObject = new AndroidJavaObject ("android.content.Intent");
 		intentObject.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-		intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+		intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 		// Add image to Intent
 		AndroidJavaClass uriClass = new AndroidJavaClass ("android.net.Uri");
 		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>

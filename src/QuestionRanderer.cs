@@ -68,8 +68,9 @@ public class QuestionRanderer : MonoBehaviour
 	public static void readFromFile (TextAsset locationTextFile){
 		if(locationTextFile != null){
 			// Each line must read name, tab, x, tab, y in whole numbers. A trailing carriage
-			// return is accepted by int.Parse as whitespace.
-			string[] locationRecord = locationTextFile.text.Split ("\n"[0]);
+			// return is accepted by int.Parse as whitespace; line ends after the last record are
+			// dropped so they leave no empty record.
+			string[] locationRecord = locationTextFile.text.TrimEnd ().Split ("\n"[0]);
 			ansNameArr = new string[locationRecord.Length];
 			ansPosArr = new Vector3[locationRecord.Length];
 

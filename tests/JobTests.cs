@@ -58,8 +58,9 @@ public class JobTests : GameTest
     {
         StartGame();
         UISprite question = Find("question").GetComponent<UISprite>(), ghost = Find("ghost").GetComponent<UISprite>();
-        string[] location = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "answerLocation.txt"))
-            .Select(l => l.Split('\t')).First(l => l[0] == ghost.spriteName);
+        string file = Path.Combine(AppContext.BaseDirectory, "answerLocation.txt");
+        Assert.EndsWith("\n", File.ReadAllText(file));     // a line end after the last record is read without an empty one
+        string[] location = File.ReadAllLines(file).Select(l => l.Split('\t')).First(l => l[0] == ghost.spriteName);
         Assert.Contains(question.atlas.spriteList, s => s.name == question.spriteName);
         Assert.Equal(new Vector3(int.Parse(location[1]), int.Parse(location[2]), 0), ghost.transform.localPosition);
         Assert.Equal(120, ghost.width);
@@ -71,15 +72,16 @@ public class JobTests : GameTest
         Program.Wait(1);
         Assert.Equal("Q" + (number % 31 + 1), question.spriteName);
 
+        Program.Wait(2);                                   // the next-question transition
         AudioSource giggle = Find("sounds").GetComponents<AudioSource>()[3];
         Tap("game", "pressCorrect");
-        Program.Wait(1);
+        Program.Wait(3);
         Tap("game", "pressWrong");
         Tap("game", "pressCorrect");
         Assert.False(giggle.isPlaying);
-        Program.Wait(1);
+        Program.Wait(3);
         Tap("game", "pressCorrect");
-        Program.Wait(1);
+        Program.Wait(3);
         Tap("game", "pressCorrect");
         Assert.True(giggle.isPlaying);
         Assert.Equal(5, GameManager.score);
