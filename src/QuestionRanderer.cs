@@ -28,26 +28,23 @@ public class QuestionRanderer : MonoBehaviour
 
 	public static void RandomQuestion(UISprite backgroundSprite, UISprite ghostSprite, UIAtlas[] questionSetAtlas_Arr, UIAtlas[] answerSetAtlas_Arr)
 	{
-		int currentFirstNum = firstRandomNum;
-		int currentAnswerNum = QuestionRanderer.currentAnswerNum;
-
 		// Questions 1 to 21 use the first atlas pair and 22 and above use the second, so both
 		// arrays need at least two entries.
-		if (currentFirstNum < 22) 
+		if (firstRandomNum < 22) 
 		{
 			backgroundSprite.atlas = questionSetAtlas_Arr[0];
 			ghostSprite.atlas = answerSetAtlas_Arr[0];
-		} else if (currentFirstNum >= 22) 
+		} else if (firstRandomNum >= 22) 
 		{
 			backgroundSprite.atlas = questionSetAtlas_Arr[1];
 			ghostSprite.atlas = answerSetAtlas_Arr[1];
 		}
 
-		backgroundSprite.spriteName = "Q" + currentFirstNum.ToString();
+		backgroundSprite.spriteName = "Q" + firstRandomNum.ToString();
 		backgroundSprite.transform.position = new Vector3 (0, 0, 0);
 
 		// change answer background
-		ghostSprite.spriteName = "Q" + currentFirstNum.ToString () + "_" + currentAnswerNum.ToString ();
+		ghostSprite.spriteName = "Q" + firstRandomNum.ToString () + "_" + currentAnswerNum.ToString ();
 		// Resize to the new sprite's atlas size so it is not drawn at the previous answer's
 		// dimensions.
 		ghostSprite.SetDimensions (ghostSprite.GetAtlasSprite ().width, ghostSprite.GetAtlasSprite ().height);
@@ -57,7 +54,7 @@ public class QuestionRanderer : MonoBehaviour
 		{
 			// If a name appears on several lines the last one wins. With no match the sprite keeps
 			// its old position.
-			if (ansNameArr [i].Equals ("Q" + currentFirstNum.ToString () + "_" + currentAnswerNum.ToString ())) 
+			if (ansNameArr [i].Equals ("Q" + firstRandomNum.ToString () + "_" + currentAnswerNum.ToString ())) 
 			{
 				ghostSprite.transform.localPosition = ansPosArr [i];
 			}
